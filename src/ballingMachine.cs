@@ -70,6 +70,7 @@ public class ballingMachine : MonoBehaviour
         CameraRotation=Camera.main.transform.rotation;
         currentGameState= new gameState();
         howManyMacthPlayerPlayed =PlayerPrefs.GetInt("numberOfWins",0);
+        adPanel.GetComponent<VideoPlayer>().loopPointReached += endOfVideo;
     }
 
     public void setNumberOfOvers(int overs)
@@ -191,8 +192,8 @@ private int overCounter()
       overTheWicket=true;
       else
       overTheWicket=false;
-      // The next call raises this to 0, shown as overCount.0, before the balls numbered 1 to 6.
-      count =-1;
+      // The next call raises this to 1, so the next over's balls are numbered 1 to 6.
+      count =0;
       overCount++;
       cancelInvokeBalling();
 

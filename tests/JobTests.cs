@@ -85,8 +85,11 @@ public class JobTests
         match.Machine.CloseOverView();
         match.Wait(1.9f);
         Assert.Equal("-Break-", BallsText);
-        match.Wait(0.2f);
-        Assert.NotEqual("-Break-", BallsText);
+        for (int i = 1; i <= 6; i++)
+        {
+            match.Bowl("miss");
+            Assert.Equal("1." + i, BallsText);
+        }
     }
 
     [Fact]
@@ -204,6 +207,15 @@ public class JobTests
         match.Step();
         scene.tutorial.GetComponent<Button>().onClick.Invoke();
         Assert.False(scene.tutorial.activeSelf);
+    }
+
+    [Fact]
+    public void TheAdPanelClosesWhenItsVideoHasPlayed()
+    {
+        match.Wait(2.9f);
+        Assert.True(scene.adPanel.activeSelf);
+        match.Wait(0.2f);
+        Assert.False(scene.adPanel.activeSelf);
     }
 
     [Fact]
