@@ -18,11 +18,14 @@ namespace UnityEngine
         public float x, y, z;
         public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
         public static Vector3 up => new Vector3(0, 1, 0);
-        public float magnitude => MathF.Sqrt(x * x + y * y + z * z);
         public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
         public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
         public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
-        public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
+        public static float Distance(Vector3 a, Vector3 b)
+        {
+            Vector3 d = a - b;
+            return MathF.Sqrt(d.x * d.x + d.y * d.y + d.z * d.z);
+        }
         public override string ToString() => $"({x:F2}, {y:F2}, {z:F2})";
     }
 
@@ -89,7 +92,7 @@ namespace UnityEngine
     {
         public readonly GameObject gameObject;
         public Transform transform => gameObject.transform;
-        public Collision(GameObject other) { gameObject = other; }
+        internal Collision(GameObject other) { gameObject = other; }
     }
 
     public struct AnimatorStateInfo
@@ -120,8 +123,8 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public float volume = 1;
-        public bool isPlaying { get; private set; }
-        public void Play() => isPlaying = true;
+        // There is no sound device: the chosen clip and volume are all that playing leaves.
+        public void Play() { }
     }
 
     public class Renderer : Component
