@@ -108,8 +108,8 @@ private void Update() {
        {
          
          // previousHitPoint still holds the contact before this one, because it is updated only
-         // after the scoring checks. Bat or pitch gives a six; anything else gives a four.
-         if(previousHitPoint == "bat" || previousHitPoint == "pitch") //if ball touched the ground 
+         // after the scoring checks. Straight from the bat gives a six; anything else gives a four.
+         if(previousHitPoint == "bat") //if ball did not touch the ground 
          {
            print("call out : SIX");           
            GameObject.Find("MatchReferee").GetComponent<matchrefere>().CallASix();
