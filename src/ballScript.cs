@@ -91,7 +91,7 @@ private void Update() {
     if(other.transform.name == "pitch")
        {
         // Leaves a marker where the dummy ball pitched, kept for 2 seconds.
-        GameObject cloned =(GameObject)Instantiate(ballPosition, transform.position, Quaternion.identity);    
+        GameObject cloned =Instantiate(ballPosition, transform.position, Quaternion.identity);    
         Destroy(cloned,2); 
         this.gameObject.SetActive(false);  
        }
@@ -153,7 +153,7 @@ private void Update() {
       if(other.transform.tag =="fourLIne" || other.transform.tag =="boundary")
       {
         this.gameObject.SetActive(false); 
-        GameObject cloned =(GameObject)Instantiate(skyHitEffect,transform.position, Quaternion.identity);    
+        GameObject cloned =Instantiate(skyHitEffect,transform.position, Quaternion.identity);    
         Destroy(cloned,2);  
       }
 

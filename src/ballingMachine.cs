@@ -86,7 +86,7 @@ public class ballingMachine : MonoBehaviour
       // The referee is told a ball is coming before the real ball exists; it lives at most 2
       // seconds.
       referee.GetComponent<matchrefere>().allowMeToBall();
-      GameObject cloned =(GameObject)Instantiate(ball, transform.position, Quaternion.identity);      
+      GameObject cloned =Instantiate(ball, transform.position, Quaternion.identity);      
       cloned.GetComponent<ballScript>().velocityOfBall = ballSpeedVector;
       Destroy(cloned,2);
        
@@ -133,7 +133,7 @@ private void calculateSpeedAndBounce()
       calculateSpeedAndBounce();
       // The invisible dummy ball flies first with the same velocity to mark where the real ball
       // will land.
-      GameObject cloned =(GameObject)Instantiate(ball, transform.position, Quaternion.identity);  
+      GameObject cloned =Instantiate(ball, transform.position, Quaternion.identity);  
       cloned.GetComponentInChildren<MeshRenderer>().enabled=false;     
       cloned.GetComponent<TrailRenderer>().enabled=false;     
       cloned.GetComponent<ballScript>().velocityOfBall = ballSpeedVector;  
@@ -291,12 +291,12 @@ void resetStumps()
  // effect.
  battingEnd.SetActive(false);
  GameObject tempStump=battingEnd;
- battingEnd=(GameObject)Instantiate(stumpPrefab);
+ battingEnd=Instantiate(stumpPrefab);
  Destroy(tempStump);
  
  ballingEnd.SetActive(false);
  GameObject tempBallingStump=ballingEnd;
- ballingEnd=(GameObject)Instantiate(ballingSideStumpPrefab);
+ ballingEnd=Instantiate(ballingSideStumpPrefab);
  Destroy(tempBallingStump);
 
 }

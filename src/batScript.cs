@@ -59,8 +59,6 @@ public void resetSwing()
   // The sound plays on every ball contact, even when no shot is applied.
   SoundManager.GetComponent<audioManager>().BallHitOnBatSound();}  
 
-  Vector3 hitPoint =other.transform.position-transform.position;
-
   if( other.transform.tag == "ball" && referee.GetComponent<matchrefere>().getPlayerStatus() && isBallHitOnceOnBat==false  ){
   // The hit is used up before the animation checks, so a defensive or late contact still spends
   // it.

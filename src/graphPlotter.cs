@@ -17,8 +17,7 @@ public class graphPlotter : MonoBehaviour {
         int i = 0;
 
 
-        List<int> list = new List<int>();
-        list = copyOfCurrentState.scoresPerOverList();
+        List<int> list = copyOfCurrentState.scoresPerOverList();
         // Overs beyond the number of bars are never drawn.
         foreach (Image point in points) {
 			
@@ -28,7 +27,7 @@ public class graphPlotter : MonoBehaviour {
                 // Each run adds 30 units of bar height at a fixed width of 20, so an over of 4
                 // runs gives a height of 120.
                 point.GetComponent<RectTransform>().sizeDelta = new Vector2(20, list[i] * 30);
-                point.GetComponentInChildren<Text>().text = string.Empty+list[i];
+                point.GetComponentInChildren<Text>().text = list[i].ToString();
                 i++;
             } else {
                 // Unused bars are collapsed to zero height with an empty label.
