@@ -15,7 +15,7 @@ public class ballingMachine : MonoBehaviour
 {
 
    GameObject referee;
-   int howManyMacthPlayerPlayed;
+   int numberOfWins;
    Quaternion CameraRotation;
    private const int ballLifeTime=5;
    
@@ -69,7 +69,7 @@ public class ballingMachine : MonoBehaviour
         referee= GameObject.Find("MatchReferee");
         CameraRotation=Camera.main.transform.rotation;
         currentGameState= new gameState();
-        howManyMacthPlayerPlayed =PlayerPrefs.GetInt("numberOfWins",0);
+        numberOfWins =PlayerPrefs.GetInt("numberOfWins",0);
         adPanel.GetComponent<VideoPlayer>().loopPointReached += endOfVideo;
     }
 
@@ -179,9 +179,9 @@ private int overCounter()
       if(referee.GetComponent<matchrefere>().endlessMode)
        fixedSpeedForAnOver= UnityEngine.Random.Range(-30,-60);
       else{
-       if(howManyMacthPlayerPlayed <10)
+       if(numberOfWins <10)
        fixedSpeedForAnOver= UnityEngine.Random.Range(-25,-30);
-       else if(howManyMacthPlayerPlayed >=10 && howManyMacthPlayerPlayed <20 )
+       else if(numberOfWins >=10 && numberOfWins <20 )
        fixedSpeedForAnOver= UnityEngine.Random.Range(-30,-40);
        else
       fixedSpeedForAnOver= UnityEngine.Random.Range(-30,-50);
@@ -205,7 +205,7 @@ private int overCounter()
       // turned off.
       if(referee.GetComponent<matchrefere>().endlessMode)
       {      
-          comercialBreak();
+          commercialBreak();
           overviewOfTheGame.transform.Find("runrate").GetComponent<Text>().text="score:"+referee.GetComponent<matchrefere>().score;
           overviewOfTheGame.transform.Find("reqRunRate").GetComponent<Text>().text=" ";
           overviewOfTheGame.transform.Find("graph").GetComponent<graphPlotter>().disableGraph();
@@ -220,7 +220,7 @@ private int overCounter()
       }else{
             
           //updating overview dash board
-          comercialBreak();
+          commercialBreak();
           // Must run before calculateAverage and PlotGraph, which read the over just saved.
           currentGameState.saveOvers(referee.GetComponent<matchrefere>().score);
           
@@ -262,7 +262,7 @@ private float calculateRunrate()
    
  }
 
-  void comercialBreak()
+  void commercialBreak()
   {
       numberOfBreaks++;
       overviewOfTheGame.SetActive(true);        

@@ -6,11 +6,11 @@ public class cloudMovement : MonoBehaviour {
 private Vector3 position;
  [SerializeField]
    private GameObject[] resetPosition;
-   private int number_of_positoons;
+   private int number_of_positions;
 
    void Start()
     {
-     number_of_positoons = resetPosition.Length; 
+     number_of_positions = resetPosition.Length; 
      changeSpeed();
     }
 

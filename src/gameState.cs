@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class gameState
 {
- int toatalScore;
+ int totalScore;
  int oversFinished;
  List<int> overScores;
  float average;
@@ -15,14 +15,14 @@ public class gameState
  public void saveOvers(int score)
  {
    // score is cumulative, and each over's share is stored. Example: 12 then 20 gives 12 and 8.
-   overScores.Add(score-toatalScore);
-   toatalScore=score;
+   overScores.Add(score-totalScore);
+   totalScore=score;
    oversFinished++;
  }
 
 public float calculateAverage(){
   // Before any over is saved this is 0/0, giving NaN.
-  average=(float)toatalScore/oversFinished;
+  average=(float)totalScore/oversFinished;
   return average;
 }
 

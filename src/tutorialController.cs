@@ -7,10 +7,10 @@ public class tutorialController : MonoBehaviour
     void Start()
     {
         // Needs a Button on this object; clicking deactivates the whole panel.
-        GetComponent<Button>().onClick.AddListener(disbaleFunction);
+        GetComponent<Button>().onClick.AddListener(disableFunction);
     }
 
-    void disbaleFunction()
+    void disableFunction()
     {
         gameObject.SetActive(false);
     }
